@@ -19,6 +19,7 @@ public static class Game
     public static void Start(int scene)
     {
         Engine.Reset();
+        EventSystem.pending = null;
         Scenes.Register();
         SceneManager.LoadScene(scene);
         Engine.Frame(FrameTime);
@@ -48,8 +49,8 @@ public static class Game
         else if (words[0] == "click")
         {
             // Of the buttons of that name, the one on screen is clicked.
-            Button button = Object.FindObjectsOfType<Button>(true).Where(b => b.name == rest).OrderBy(b => !b.isActiveAndEnabled).FirstOrDefault();
-            if (button == null || !button.Click())
+            EventSystem.pending = Object.FindObjectsOfType<Button>(true).Where(b => b.name == rest).OrderBy(b => !b.isActiveAndEnabled).FirstOrDefault();
+            if (EventSystem.pending == null)
                 Console.WriteLine(rest + " can't be clicked");
             Engine.Frame(FrameTime);
         }
@@ -106,5 +107,21 @@ public static class Game
         Camera camera = Camera.main;
         Console.WriteLine($"camera {camera.transform.position} field of view {camera.fieldOfView:0.00}");
         Console.WriteLine("music " + GameObject.Find("Music").GetComponent<AudioSource>().playing);
+    }
+}
+
+/// <summary>
+/// The scene's event system: clicks the button it was handed in its Update, after the frame's Starts,
+/// as Unity's does.
+/// </summary>
+public class EventSystem : MonoBehaviour
+{
+    public static Button pending;
+
+    void Update()
+    {
+        if (pending != null && !pending.Click())
+            Console.WriteLine(pending.name + " can't be clicked");
+        pending = null;
     }
 }

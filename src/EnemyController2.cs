@@ -92,8 +92,8 @@ public class EnemyController2 : MonoBehaviour
             if (slowTimer <= 0)
             {
                 slowed = false;
-                // Restores speed by dividing by the last slow factor; a second slow before expiry
-                // overwrites that factor, so the base speed is not restored exactly.
+                // Restores speed by dividing by the slow factor; Slow undoes a running slow before a
+                // new one, so the base speed comes back.
                 agent.speed /= slowEffect;
             }
         }
@@ -153,6 +153,7 @@ public class EnemyController2 : MonoBehaviour
 
     public void Slow(float howMuch, float howLong)
     {
+        if (slowed) agent.speed /= slowEffect;
         slowed = true;
         slowEffect = howMuch;
         slowTimer = howLong;

@@ -51,6 +51,7 @@ public class MultipleTargetCamera : MonoBehaviour
         }
  
         Move();
+        Zoom();
     }
  
     private void Move()

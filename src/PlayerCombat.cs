@@ -53,6 +53,7 @@ public class PlayerCombat : MonoBehaviour
         {
             spec = CombatSpec.Ranged;
         }
+        animator.SetInteger("CurrentSpec", GetSpec());
         ChangeAppearance();
     }
 

@@ -127,7 +127,7 @@ public class PlayerControls : MonoBehaviour
 
         if(Input.GetKeyDown(KeyCode.X))
         {
-           this.GetComponent<CharacterStats>().Die();
+           this.GetComponent<CharacterStats>().Damage(this.GetComponent<CharacterStats>().GetCurrentHealth());
            Debug.Log("I died lmao");
         }
 
