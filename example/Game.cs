@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using TMPro;
 using UnityEngine;
+using UnityEngine.AI;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Object = UnityEngine.Object;
@@ -89,7 +90,7 @@ public static class Game
             return;
         }
         Slider health = stats.healthBar.slider;
-        Console.WriteLine($"player {stats.transform.position} facing {(stats.GetComponent<PlayerMovement>().GetRotation() ? "left" : "right")}, health {health.value}/{health.maxValue} colour {stats.healthBar.fill.color}");
+        Console.WriteLine($"player {stats.transform.position} facing {(stats.GetComponent<PlayerMovement>().GetRotation() ? "left" : "right")}, playing {stats.GetComponent<Animator>().current?.name ?? "idle"}, health {health.value}/{health.maxValue} colour {stats.healthBar.fill.color}");
         Spec spec = Find<Spec>();
         Console.WriteLine("spec icon " + (spec.melee.enabled ? "melee" : "ranged") + ", action bar " + Active(spec.meleeBar, spec.rangedBar));
         Console.WriteLine($"xp bar {stats.xpbar.slider.value}/{stats.xpbar.slider.maxValue}, level image {Active(stats.XP1, stats.XP2, stats.XP3, stats.XP4, stats.XP5)}");
@@ -103,7 +104,7 @@ public static class Game
         GameObject[] panels = { stats.HUD, tree.gameObject, Named<Transform>("InGameMenu").gameObject, Named<Transform>("AreYouSure").gameObject, stats.gameOver, Named<Transform>("EndScreen").gameObject };
         Console.WriteLine("panels " + Active(panels.Where(panel => panel.activeInHierarchy).ToArray()));
         foreach (EnemyStats enemy in Object.FindObjectsOfType<EnemyStats>(true))
-            Console.WriteLine($"enemy {enemy.name} {enemy.transform.position} health {enemy.getCurrentHealth()}/{enemy.getMaxHealth()}");
+            Console.WriteLine($"enemy {enemy.name} {enemy.transform.position} health {enemy.getCurrentHealth()}/{enemy.getMaxHealth()}, speed {enemy.GetComponent<NavMeshAgent>().speed}");
         Camera camera = Camera.main;
         Console.WriteLine($"camera {camera.transform.position} field of view {camera.fieldOfView:0.00}");
         Console.WriteLine("music " + GameObject.Find("Music").GetComponent<AudioSource>().playing);

@@ -23,13 +23,13 @@ public class JobTests
         Assert.NotNull(Play.Player);
     }
 
-    static float JumpPeak(int secondJumpFrame)
+    static float JumpPeak(params int[] airJumpFrames)
     {
         float peak = 0;
         Play.Run("Jump");
-        for (int frame = 1; frame < 100; frame++)
+        for (int frame = 1; frame < 120; frame++)
         {
-            Play.Run(frame == secondJumpFrame ? "Jump" : "wait 1");
+            Play.Run(airJumpFrames.Contains(frame) ? "Jump" : "wait 1");
             peak = Math.Max(peak, Play.Player.transform.position.y);
         }
         return peak;
@@ -41,8 +41,8 @@ public class JobTests
         Play.Start(1);
         Play.Walk(1, 25);
         Assert.Equal(5, Play.Player.transform.position.x, 1);
-        Assert.InRange(JumpPeak(0), 4, 5);
-        Assert.InRange(JumpPeak(20), 6.5f, 7.5f);
+        Assert.InRange(JumpPeak(), 4, 5);
+        Assert.InRange(JumpPeak(20, 40), 6.5f, 7.5f);
         Assert.Equal(0, Play.Player.transform.position.y, 2);
         Play.Walk(-1, 3);
         Assert.True(Play.Player.GetComponent<PlayerMovement>().GetRotation());
@@ -52,8 +52,8 @@ public class JobTests
     public void MeleePrimaryHitsTheEnemyWithinReach()
     {
         Play.Start(1);
-        Play.Walk(1, 60);
-        Play.Run("wait 100", "Primary Ability", "wait 30");
+        Play.MeetTheLight();
+        Play.Run("Primary Ability", "wait 30");
         Assert.Equal(65, Play.Enemy<LightEnemyStats>().getCurrentHealth());
     }
 
@@ -94,8 +94,8 @@ public class JobTests
     {
         Play.Start(1);
         Image overlay = Play.Find<Image>("M1CD");
-        Play.Walk(1, 60);
-        Play.Run("wait 100", "Skill 1", "wait 40");
+        Play.MeetTheLight();
+        Play.Run("Skill 1", "wait 40");
         Assert.Equal(0, overlay.fillAmount);
         Play.Run("SkillTree", "click M1", "SkillTree", "Skill 1", "wait 40");
         Assert.Equal(48, Play.Enemy<LightEnemyStats>().getCurrentHealth());
@@ -130,8 +130,7 @@ public class JobTests
     public void DeathStopsControlsHidesHudChangesMusicAndShowsGameOverLater()
     {
         Play.Start(1);
-        Play.Walk(1, 60);
-        Play.Run("wait 100");
+        Play.MeetTheLight();
         Assert.InRange(Play.Stats.healthBar.slider.value, 1, 75);
         Assert.Equal(Play.Stats.GetCurrentHealth(), Play.Stats.healthBar.slider.value);
         Assert.NotEqual(Play.Stats.healthBar.gradient.Evaluate(1), Play.Stats.healthBar.fill.color);
@@ -170,13 +169,13 @@ public class JobTests
     public void KillsAndKeyPGiveXpAndLevelsRaiseHealthAndDamage()
     {
         Play.Start(1);
-        Play.Walk(1, 60);
-        Play.Run("wait 100");
+        Play.MeetTheLight();
         for (int i = 0; i < 3; i++)
             Play.Run("Primary Ability", "wait 30");
         Assert.Equal(50, Play.Stats.xpbar.slider.value);
         Play.Run("key P", "key P", "key P", "key P", "key P");
         Assert.Equal(1, Play.Stats.GetMeleeLevel());
+        Assert.Equal(0, Play.Stats.xpbar.slider.value);
         Assert.Equal(120, Play.Stats.GetCurrentHealth());
         Assert.Equal(41, Play.Stats.GetMeleeDamage());
         Assert.True(Play.Panel("XP2").activeSelf && !Play.Panel("XP1").activeSelf);
@@ -228,6 +227,8 @@ public class JobTests
         Play.Run("Options", "click Load", "wait 1");
         Assert.Equal(10, Play.Player.transform.position.x);
         Assert.Equal(1, Play.Player.GetComponent<PlayerCombat>().GetSpec());
+        Play.Run("Primary Ability", "wait 20");
+        Assert.NotEmpty(Object.FindObjectsOfType<Arrow>(false));
         Play.Walk(1, 350);
         Assert.Equal(2, SceneManager.GetActiveScene().buildIndex);
         Vector3 spawn = Play.Player.transform.position;
@@ -244,6 +245,8 @@ public class JobTests
         Assert.False(Play.Panel("InGameMenu").activeSelf);
         Play.Run("SkillTree", "Options", "Options");
         Assert.False(Play.Panel("InGameMenu").activeSelf);
+        Play.Run("Options", "click Quit", "Options");
+        Assert.False(Play.Panel("AreYouSure").activeSelf);
         Play.Run("Options", "click Quit");
         Assert.False(Application.quitRequested);
         Play.Run("click Yes");

@@ -15,6 +15,8 @@ public static class Play
 
     public static void Start(int scene)
     {
+        if (SaveFolder != null)
+            Directory.Delete(SaveFolder, true);
         SaveFolder = Directory.CreateTempSubdirectory().FullName;
         Application.persistentDataPath = SaveFolder;
         Game.Start(scene);
@@ -41,6 +43,13 @@ public static class Play
 
     /// <summary>Holds the axis for that many frames, then lets go.</summary>
     public static string Walk(float axis, int frames) => Run("axis Horizontal " + axis, "wait " + frames, "axis Horizontal 0");
+
+    /// <summary>Walks to x 12, where the Light enemy from x 20 comes up to fight.</summary>
+    public static void MeetTheLight()
+    {
+        Walk(1, 60);
+        Run("wait 100");
+    }
 
     public static GameObject Player => GameObject.Find("Player");
 

@@ -38,12 +38,12 @@ public class RuleTests
         Repeat("key P", 30);
         Unlock("M1", "M2", "M3", "M4");
         Assert.Equal(56, Play.Stats.GetMeleeDamage());
-        Play.Walk(1, 60);
-        Play.Run("wait 100");
+        Play.MeetTheLight();
         LightEnemyStats light = Play.Enemy<LightEnemyStats>();
         Assert.Equal(1, Hits(Play.Run("Skill 3", "wait 40"), 28));
         float stunnedAt = light.transform.position.x;
         Play.Walk(-1, 20);
+        Play.Run("wait 45");
         Assert.Equal(stunnedAt, light.transform.position.x);
         Play.Run("wait 150");
         Assert.True(light.transform.position.x > Play.Player.transform.position.x);

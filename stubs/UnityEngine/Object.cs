@@ -106,8 +106,6 @@ namespace UnityEngine
 
         public Transform transform => (Transform)components[0];
 
-        public GameObject gameObject => this;
-
         public bool activeSelf => active;
 
         public bool activeInHierarchy => active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
@@ -175,7 +173,7 @@ namespace UnityEngine
         }
 
         /// <summary>Calls the method on every enabled behaviour of this object that has it.</summary>
-        public void SendMessage(string methodName, object value = null)
+        internal void SendMessage(string methodName, object value = null)
         {
             foreach (Component c in components.ToArray())
                 if (c is MonoBehaviour b && b.enabled)

@@ -4,8 +4,8 @@ namespace UnityEngine
 {
     public class Camera : Behaviour
     {
-        /// <summary>Stand-in only: the screen is 1920 by 1080 pixels, 20 pixels a world unit.</summary>
-        public const float pixelsPerUnit = 20;
+        /// <summary>The screen is 1920 by 1080 pixels, 20 pixels a world unit.</summary>
+        const float pixelsPerUnit = 20;
 
         public float fieldOfView = 60;
 

@@ -33,9 +33,7 @@ namespace UnityEngine
             }
         }
 
-        public Transform root => parentTransform == null ? this : parentTransform.root;
-
-        public int childCount => children.Count;
+        internal Transform root => parentTransform == null ? this : parentTransform.root;
 
         public Transform GetChild(int index) => children[index];
 

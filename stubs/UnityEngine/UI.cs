@@ -9,17 +9,16 @@ namespace UnityEngine.UI
     {
         float own;
 
-        public float minValue;
         public float maxValue = 1;
 
-        /// <summary>Kept within the slider's range.</summary>
+        /// <summary>Kept within 0..maxValue.</summary>
         public float value
         {
             get { return own; }
-            set { own = Math.Clamp(value, minValue, maxValue); }
+            set { own = Math.Clamp(value, 0, maxValue); }
         }
 
-        public float normalizedValue => maxValue == minValue ? 0 : (value - minValue) / (maxValue - minValue);
+        public float normalizedValue => maxValue == 0 ? 0 : value / maxValue;
     }
 
     public class Image : Behaviour
