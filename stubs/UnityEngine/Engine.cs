@@ -12,7 +12,7 @@ namespace UnityEngine
     public static class Engine
     {
         internal static readonly List<GameObject> objects = new List<GameObject>();
-        internal static readonly List<Object> toDestroy = new List<Object>();
+        internal static readonly List<GameObject> toDestroy = new List<GameObject>();
 
         /// <summary>The scene builders, by build index.</summary>
         public static readonly Dictionary<int, Action> scenes = new Dictionary<int, Action>();
@@ -92,16 +92,8 @@ namespace UnityEngine
 
         static void DestroyQueued()
         {
-            foreach (Object obj in toDestroy.ToArray())
-            {
-                if (obj is GameObject go)
-                    Remove(go);
-                else if (obj is Component c)
-                {
-                    c.gameObject.components.Remove(c);
-                    c.destroyed = true;
-                }
-            }
+            foreach (GameObject go in toDestroy.ToArray())
+                Remove(go);
             toDestroy.Clear();
         }
 

@@ -58,7 +58,7 @@ namespace UnityEngine
         public static void Destroy(Object obj)
         {
             if (obj != null)
-                Engine.toDestroy.Add(obj is Transform t ? t.gameObject : obj);
+                Engine.toDestroy.Add((GameObject)obj);
         }
 
         public static void DontDestroyOnLoad(Object target)
@@ -223,11 +223,11 @@ namespace UnityEngine
 
         public Transform transform => gameObject.transform;
 
-        public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
+        public string tag => gameObject.tag;
 
         public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
 
-        internal override bool Alive => !destroyed && gameObject.Alive;
+        internal override bool Alive => gameObject.Alive;
 
         public bool CompareTag(string tag) => gameObject.CompareTag(tag);
 
