@@ -66,7 +66,7 @@ public class RuleTests
         Play.Run("Skill 4", "wait 70");
         Arrow[] arrows = Object.FindObjectsOfType<Arrow>(false);
         Assert.Equal(9, arrows.Length);
-        Assert.Equal(45, arrows.Last().GetComponent<Rigidbody>().velocity.magnitude, 1);
+        Assert.Equal(45, Vector3.Distance(arrows.Last().GetComponent<Rigidbody>().velocity, Vector3.zero), 1);
         Assert.False(arrows.Last().GetComponent<Rigidbody>().useGravity);
         string output = Play.Run("mouse 100000 524", "Skill 1", "wait 100");
         Assert.Equal(2, Hits(output, 72));

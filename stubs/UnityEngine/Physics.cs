@@ -60,8 +60,8 @@ namespace UnityEngine
 
     public class CharacterController : Collider
     {
-        public float radius = 0.5f;
-        public float height = 2f;
+        internal float radius = 0.5f;
+        internal float height = 2f;
 
         public bool isGrounded { get; private set; }
 
