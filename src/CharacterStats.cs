@@ -154,13 +154,14 @@ public class CharacterStats : MonoBehaviour, IDamagable, IHealable
 
         healthBar.SetMaxHealth(maxHealth);
 
-        meleeXP = 0;
+        // The XP that the saved levels stand for.
+        meleeXP = meleeLevel * xpPerLevel;
         meleeSkillPointsUsed = 0;
 
-        rangedXP = 0;
+        rangedXP = rangedLevel * xpPerLevel;
         rangedSkillPointsUsed = 0;
 
-        // The player starts in the melee spec, so the current XP fields take the melee values.
+        // The current XP fields take the melee values; a saved ranged spec swaps its own in below.
         currentXPLevel = meleeLevel;
         currentXP = meleeXP;
         currentSkillPointsUsed = meleeSkillPointsUsed;
@@ -169,7 +170,9 @@ public class CharacterStats : MonoBehaviour, IDamagable, IHealable
 
         // Matches xpPerLevel so the modulo in XPbar shows progress within one level.
         xpbar.SetMax(xpPerLevel);
+        xpbar.SetXP(currentXP);
         SetXpImage();
+        if(chc.currentSpec != 0) ChangeStatsToRanged();
 
         healing = HealingObject.GetComponent<Healing>();
         healing.SetNumber(NumOfPotions);

@@ -220,13 +220,15 @@ public class JobTests
     public void CheckpointSavesAndLoadRestartsThere()
     {
         Play.Start(1);
-        Play.Run("Spec change");
+        Play.Run(new[] { "Spec change" }.Concat(Enumerable.Repeat("key P", 20)).ToArray());
         Play.Walk(1, 60);
         using (var reader = new BinaryReader(File.OpenRead(Path.Combine(Play.SaveFolder, "save.save"))))
-            Assert.Equal((10f, 0f, 0f, 0, 0, 1), (reader.ReadSingle(), reader.ReadSingle(), reader.ReadSingle(), reader.ReadInt32(), reader.ReadInt32(), reader.ReadInt32()));
+            Assert.Equal((10f, 0f, 0f, 2, 0, 1), (reader.ReadSingle(), reader.ReadSingle(), reader.ReadSingle(), reader.ReadInt32(), reader.ReadInt32(), reader.ReadInt32()));
         Play.Run("Options", "click Load", "wait 1");
         Assert.Equal(10, Play.Player.transform.position.x);
         Assert.Equal(1, Play.Player.GetComponent<PlayerCombat>().GetSpec());
+        Assert.True(Play.Panel("XP3").activeSelf);
+        Assert.Equal(3, Play.Stats.GetAvailableSkillPoints());
         Play.Run("Primary Ability", "wait 20");
         Assert.NotEmpty(Object.FindObjectsOfType<Arrow>(false));
         Play.Walk(1, 350);

@@ -117,16 +117,18 @@ public class RuleTests
     }
 
     [Fact]
-    public void LoadPinsZToTheSceneAndATruncatedSaveChangesNothing()
+    public void LoadPinsZToTheSceneKeepsTheSavedXpAndATruncatedSaveChangesNothing()
     {
         Play.Start(1);
         LoadSave(System.BitConverter.GetBytes(25f), System.BitConverter.GetBytes(0f), System.BitConverter.GetBytes(5f),
-            System.BitConverter.GetBytes(0), System.BitConverter.GetBytes(2), System.BitConverter.GetBytes(0));
+            System.BitConverter.GetBytes(0), System.BitConverter.GetBytes(3), System.BitConverter.GetBytes(0));
         Assert.Equal((25f, 0f), (Play.Player.transform.position.x, Play.Player.transform.position.z));
-        Assert.Equal(140, Play.Stats.GetCurrentHealth());
+        Assert.Equal(160, Play.Stats.GetCurrentHealth());
+        Assert.DoesNotContain("Lvl up", Play.Run("key P"));
+        Assert.True(Play.Panel("XP4").activeSelf);
         LoadSave(System.BitConverter.GetBytes(40f));
         Assert.Equal(25, Play.Player.transform.position.x);
-        Assert.Equal(140, Play.Stats.GetCurrentHealth());
+        Assert.Equal(160, Play.Stats.GetCurrentHealth());
     }
 
     [Fact]
