@@ -26,6 +26,9 @@ public class CheckpointController : MonoBehaviour
         }
         else
         {
+            // Inactive, FindGameObjectWithTag("ChC") can't find the duplicate before its destroy at
+            // the end of the frame.
+            gameObject.SetActive(false);
             Destroy(gameObject);
         }
     }

@@ -166,6 +166,8 @@ public class EnemyController2 : MonoBehaviour
     {
         stunned = true;
         stunTimer = howLong;
+        // Holds position, as during a hit, so the agent doesn't walk on along its path.
+        agent.SetDestination(transform.position);
         Debug.Log("Enemy stunned");
     }
 

@@ -43,6 +43,8 @@ public class MultipleTargetCamera : MonoBehaviour
  
     private void LateUpdate()
     {
+        // Enemies destroyed since Start leave the list.
+        targets.RemoveAll(t => t == null);
         // Nothing to frame yet; Move and the bounds code index targets[0] and would fail on an
         // empty list.
         if (targets.Count == 0)

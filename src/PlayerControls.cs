@@ -60,53 +60,51 @@ public class PlayerControls : MonoBehaviour
             Debug.Log("Options");
         }
 
-        if(Input.GetButtonDown("Primary Ability"))
+        // Abilities, skills and potions wait while the pause menu or the skill tree is up; the
+        // stance changes in the skill tree too, where it switches the tree shown.
+        if(Input.GetButtonDown("Primary Ability") && !paused && !skillTree)
         {
-            // Only the primary ability checks paused and skillTree; the other ability, skill,
-            // potion and stance inputs run regardless.
-            if(paused || skillTree)
-                return;
             Debug.Log("Primary Ability");
             this.GetComponent<PlayerCombat>().PrimaryAbility();
         }
 
-        if(Input.GetButtonDown("Secondary Ability"))
+        if(Input.GetButtonDown("Secondary Ability") && !paused && !skillTree)
         {
             Debug.Log("Secondary ability");
             this.GetComponent<PlayerCombat>().SecondaryAbility();
         }
 
-        if(Input.GetButtonDown("Skill 1"))
+        if(Input.GetButtonDown("Skill 1") && !paused && !skillTree)
         {
             Debug.Log("Skill 1");
             this.GetComponent<PlayerCombat>().Skill1();
         }
 
-        if(Input.GetButtonDown("Skill 2"))
+        if(Input.GetButtonDown("Skill 2") && !paused && !skillTree)
         {
             Debug.Log("Skill 2");
             this.GetComponent<PlayerCombat>().Skill2();
         }
 
-        if(Input.GetButtonDown("Skill 3"))
+        if(Input.GetButtonDown("Skill 3") && !paused && !skillTree)
         {
             Debug.Log("Skill 3");
             this.GetComponent<PlayerCombat>().Skill3();
         }
 
-        if(Input.GetButtonDown("Skill 4"))
+        if(Input.GetButtonDown("Skill 4") && !paused && !skillTree)
         {
             Debug.Log("Skill 4");
             this.GetComponent<PlayerCombat>().Skill4();
         }
 
-        if(Input.GetButtonDown("Use potion"))
+        if(Input.GetButtonDown("Use potion") && !paused && !skillTree)
         {
             this.GetComponent<CharacterStats>().UsePotion();
             Debug.Log("Use potion");
         }
 
-        if(Input.GetButtonDown("Spec change"))
+        if(Input.GetButtonDown("Spec change") && !paused)
         {
             Debug.Log("Spec change keyboard");
             this.GetComponent<PlayerCombat>().ChangeStance();

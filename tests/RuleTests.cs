@@ -38,10 +38,14 @@ public class RuleTests
         Repeat("key P", 30);
         Unlock("M1", "M2", "M3", "M4");
         Assert.Equal(56, Play.Stats.GetMeleeDamage());
-        Play.MeetTheLight();
+        Play.Walk(1, 60);
+        Play.Run("wait 57");
         LightEnemyStats light = Play.Enemy<LightEnemyStats>();
-        Assert.Equal(1, Hits(Play.Run("Skill 3", "wait 40"), 28));
+        Assert.Equal(1, Hits(Play.Run("Skill 3", "wait 20"), 28));
+        // Stunned while still walking up, short of its stopping distance at 13.5.
         float stunnedAt = light.transform.position.x;
+        Assert.True(stunnedAt > 13.6f);
+        Play.Run("wait 20");
         Play.Walk(-1, 20);
         Play.Run("wait 45");
         Assert.Equal(stunnedAt, light.transform.position.x);
