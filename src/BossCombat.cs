@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 /// <summary>
@@ -30,8 +29,7 @@ public class BossCombat : MonoBehaviour
         var bul = Instantiate(bullet, wTracker.pos, Quaternion.identity);
         // Aims at the player's tracked position, not the root transform.
         var dir = (player.GetComponentInChildren<PositionTracker>().pos - wTracker.pos).normalized;
-        var dmg = stats.GetDamage();
         // Launch speed is twice the range, so 35 gives a speed of 70.
-        bul.GetComponent<Bullet>().Setup(range*2, dir, Convert.ToInt32(dmg));
+        bul.GetComponent<Bullet>().Setup(range*2, dir, stats.GetDamage());
     }
 }
