@@ -71,7 +71,7 @@ public abstract class EnemyStats : MonoBehaviour, IDamagable, IHealable {
         // fraction: 50 of 100 becomes 55 of 110.
         if(playerLevel > localPlayerLevel){
             localPlayerLevel = playerLevel;
-            float maxHealthPercentage = (float)currentHealth / (float)maxHealth;
+            float maxHealthPercentage = (float)currentHealth / maxHealth;
             SetStats(index);
             currentHealth = (int)(maxHealth * maxHealthPercentage);
         }
@@ -81,7 +81,7 @@ public abstract class EnemyStats : MonoBehaviour, IDamagable, IHealable {
         float damageMultiplier = GlobalEnemyStats.damageMultiplier[index];
         // Each player level above 1 adds 5 base health: a level 3 heavy gets base 110, max health
         // 220 and damage 11.
-        float levelAdder =(GlobalEnemyStats.healthIncrement) * (localPlayerLevel - 1);
+        float levelAdder = GlobalEnemyStats.healthIncrement * (localPlayerLevel - 1);
         float bonusHealth = GlobalEnemyStats.health + levelAdder;
         maxHealth = (int) (bonusHealth * healthMultiplier);
         damage = (int)(bonusHealth * damageMultiplier);
