@@ -31,13 +31,13 @@ public class MultipleTargetCamera : MonoBehaviour
         player_controller = GameObject.Find("Player").GetComponent<CharacterController>();
         // Finds all Enemy GameObjects and adds them to the targets list_
         // Adds main character to targets list
-        GameObject [] g = GameObject.FindGameObjectsWithTag("Enemy");
+        GameObject [] enemies = GameObject.FindGameObjectsWithTag("Enemy");
         // The player is added first; the distance filters below measure every target from index 0,
         // so this order must stay.
         targets.Add(GameObject.Find("Player").transform);
-        foreach(GameObject c in g)
+        foreach(GameObject enemy in enemies)
         {
-            targets.Add(c.transform);
+            targets.Add(enemy.transform);
         }
     }
  
